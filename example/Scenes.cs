@@ -8,13 +8,13 @@ using UnityEngine.UI;
 
 public class Scene
 {
-	public readonly List<GameObject> Objects = new List<GameObject> ();
+	readonly List<GameObject> objects = new List<GameObject> ();
 
 	protected GameObject Obj (string name, bool active = false)
 	{
 		var obj = new GameObject (name);
 		obj.SetActive (active);
-		Objects.Add (obj);
+		objects.Add (obj);
 		return obj;
 	}
 
@@ -43,7 +43,7 @@ public class Scene
 	// One frame: Update on every active object.
 	public void Frame ()
 	{
-		foreach (var obj in Objects.ToArray ())
+		foreach (var obj in objects.ToArray ())
 			if (obj.activeSelf)
 				obj.SendMessage ("Update");
 	}

@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -127,8 +128,8 @@ public class MenuTests : GameTest
 			menu.Main.ButtonClick (button);
 		menu.Levels.ButtonClick (1);
 		menu.Maps.ButtonClick (1);
-		Assert.Equal (new[] { AppLevelData.Rate_URL, AppLevelData.Share_URL, AppLevelData.Facebook_URL, AppLevelData.GooglePlus_URL, AppLevelData.Share_URL, AppLevelData.Share_URL },
-			System.Array.ConvertAll (Printed ("OpenURL "), line => line.Substring (8)));
+		var addresses = new[] { AppLevelData.Rate_URL, AppLevelData.Share_URL, AppLevelData.Facebook_URL, AppLevelData.GooglePlus_URL, AppLevelData.Share_URL, AppLevelData.Share_URL };
+		Assert.Equal (addresses.Select (url => "OpenURL " + url), Printed ("OpenURL"));
 	}
 
 	[Fact]
@@ -197,6 +198,8 @@ public class MenuTests : GameTest
 		Assert.Equal (new[] { "LoadLevel " + levels.LevelsSpecificMap[4] }, Printed ("LoadLevel"));
 		levels.LevelButtonClick (4);
 		Assert.Equal (AppLevelData.DayNightMode.DAY, AppLevelData.DayNight_Mode);
+		levels.LevelButtonClick (11);
+		Assert.Equal (AppLevelData.DayNightMode.NIGHT, AppLevelData.DayNight_Mode);
 	}
 
 	[Fact]
