@@ -58,10 +58,7 @@ namespace UnityEngine
 				return;
 			activeSelf = value;
 			foreach (var behaviour in components.OfType<Behaviour> ().Where (b => b.enabled).ToArray ())
-				if (value)
-					behaviour.Wake ();
-				else
-					behaviour.Call ("OnDisable");
+				behaviour.Switch (value);
 		}
 
 		public void SendMessage (string methodName)
@@ -101,20 +98,20 @@ namespace UnityEngine
 				if (isEnabled == value)
 					return;
 				isEnabled = value;
-				if (!gameObject.activeSelf)
-					return;
-				if (value)
-					Wake ();
-				else
-					Call ("OnDisable");
+				if (gameObject.activeSelf)
+					Switch (value);
 			}
 		}
 
 		public bool isActiveAndEnabled => isEnabled && gameObject.activeSelf;
 
-		// Awake and Start run the first time only, OnEnable every time.
-		internal void Wake ()
+		// Switched on, Awake and Start run the first time only, OnEnable every time; switched off, OnDisable.
+		internal void Switch (bool on)
 		{
+			if (!on) {
+				Call ("OnDisable");
+				return;
+			}
 			if (!awoken) {
 				awoken = true;
 				Call ("Awake");
