@@ -70,12 +70,11 @@ public class CarSelectionScript : MonoBehaviour
 		if (Vehicles [SelectedVehicle].Locked == 1) {
 			LockedTxt.SetActive (true);
 			PlayBtn.enabled = false;
-			// Only the disabled sprite is set here; the enabled branch keeps whatever sprite the
-			// button already has.
 			PlayBtn.image.sprite = PlayBtnDisSprite;
 
 		} else {
 			LockedTxt.SetActive (false);
+			PlayBtn.image.sprite = PlayBtnEnSprite;
 			PlayBtn.enabled = true;
 		}
 	}

@@ -7,6 +7,7 @@ public class WheelAlignment_Script : MonoBehaviour
     public WheelCollider CorrespondingCollider;
     public GameObject SlipPrefab;
     private float RotationValue = 0f;
+    private bool Screeching = false;
 
 	/*Analyzes slides and screeching sounds of the wheel*/
 	
@@ -35,10 +36,12 @@ public class WheelAlignment_Script : MonoBehaviour
 		WheelHit CorrespondingGroundHit = new WheelHit();
 		CorrespondingCollider.GetGroundHit(out CorrespondingGroundHit);
 		
-		// Screech when a driven wheel is nearly stationary but slipping forward, as when
-		// wheelspinning from rest.
-		if( Mathf.Abs(CorrespondingCollider.rpm) < 4 && CorrespondingCollider.motorTorque > 0 && Mathf.Abs(CorrespondingGroundHit.forwardSlip) > 0.2f ) 
+		// Screech once when a driven wheel starts to slip forward while nearly stationary, as when
+		// wheelspinning from rest; no new screech starts until that slip has ended.
+		bool Slipping = Mathf.Abs(CorrespondingCollider.rpm) < 4 && CorrespondingCollider.motorTorque > 0 && Mathf.Abs(CorrespondingGroundHit.forwardSlip) > 0.2f;
+		if( Slipping && !Screeching ) 
 			audio.PlayOneShot( audio.clip );
+		Screeching = Slipping;
 
 		if(AppLevelData.DustEnabled)
 			if(Mathf.Abs(CorrespondingGroundHit.sidewaysSlip) > 2f || (Mathf.Abs(CorrespondingGroundHit.forwardSlip) < 0.46f && Mathf.Abs(CorrespondingGroundHit.sidewaysSlip) > 0.1f))
