@@ -113,14 +113,12 @@ public class MapSelectionScript : MonoBehaviour
 	/// </summary>
 	public virtual void OnToggleValueChanged (Toggle tgl)
 	{
-		bool val = true;
-		
-		if (tgl.name.Equals ("DayModeTgl") && tgl.isOn == val) {
+		if (tgl.name.Equals ("DayModeTgl") && tgl.isOn) {
 			
 			audioSource.PlayOneShot (TickSound);
 			AppLevelData.DayNight_Mode = AppLevelData.DayNightMode.DAY;
 			
-		} else if (tgl.name.Equals ("NightModeTgl") && tgl.isOn == val) {
+		} else if (tgl.name.Equals ("NightModeTgl") && tgl.isOn) {
 			audioSource.PlayOneShot (TickSound);
 			AppLevelData.DayNight_Mode = AppLevelData.DayNightMode.NIGHT;
 

@@ -51,8 +51,7 @@ public class SettingsScript : MonoBehaviour
 	{
 	        // The control toggles act only when switched on. The toggle being switched off is
 	        // ignored, so only the newly chosen scheme is saved.
-	        bool booltemp = true;
-	        if(tgl.name.Equals("SteeringTgl") && tgl.isOn == booltemp)
+	        if(tgl.name.Equals("SteeringTgl") && tgl.isOn)
 	        {
 	            GamePlayGUI.Audio.PlayOneShot(TickSound);
 	            PlayerPrefs.SetString(AppLevelData.CONTROL_TYPE_KEY, AppLevelData.STEERING_VALUE);
@@ -60,7 +59,7 @@ public class SettingsScript : MonoBehaviour
 	            GamePlayGUI.ControlType = AppLevelData.STEERING_VALUE;
 	        }
 	        else
-	            if(tgl.name.Equals("ArrowsTgl") && tgl.isOn == booltemp)
+	            if(tgl.name.Equals("ArrowsTgl") && tgl.isOn)
 	            {
 	                GamePlayGUI.Audio.PlayOneShot(TickSound);
 	                PlayerPrefs.SetString(AppLevelData.CONTROL_TYPE_KEY, AppLevelData.ARROWS_VALUE);
@@ -68,7 +67,7 @@ public class SettingsScript : MonoBehaviour
 	                GamePlayGUI.ControlType = AppLevelData.ARROWS_VALUE;
 	            }
 	            else
-	                if(tgl.name.Equals("AccelerometerTgl") && tgl.isOn == booltemp)
+	                if(tgl.name.Equals("AccelerometerTgl") && tgl.isOn)
 	                {
 	                    GamePlayGUI.Audio.PlayOneShot(TickSound);
 	                    PlayerPrefs.SetString(AppLevelData.CONTROL_TYPE_KEY, AppLevelData.ACCELEROMETER_VALUE);
@@ -133,8 +132,7 @@ public class SettingsScript : MonoBehaviour
         /// </summary>
         public void SetQualityValue (int val)
 	{
-	    int tempVal = val;
-	    switch(tempVal)
+	    switch(val)
 	    {
 	    case 1:
 	        PlayerPrefs.SetInt(AppLevelData.GRAPHICS_QUALITY_KEY, AppLevelData.QUALITY_LOWEST_VALUE);
