@@ -60,7 +60,7 @@ public class LevelSelectionScript : MonoBehaviour
 
 			// Star keys are one-based: button 0 reads "Stars_in_level1". A value outside 0 to 3
 			// leaves the button's current sprite.
-			float stars = PlayerPrefs.GetInt ("Stars_in_level" + (index+1), 0);
+			int stars = PlayerPrefs.GetInt ("Stars_in_level" + (index+1), 0);
 
 					if (stars == 0)
 						LevelBtns [index].image.sprite = LevelStars0SPrite;
